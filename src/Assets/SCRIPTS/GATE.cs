@@ -1,0 +1,104 @@
+using UnityEngine;
+
+public class GATE : MonoBehaviour
+{
+    public static GameObject WH;
+    public static ParticleSystem WHp;
+    public static ParticleSystem WHpp;
+    public static bool PlaySound = false;
+    public AudioSource OnSound;
+    public AudioSource OffSound;
+    public static bool ON = false;
+    public static int[] Adress = new int[7];
+    public static int[] BaalAdress = new int[7];
+    public static int BaalAdressPROG = 0;
+    public static bool GotBaalSymHere = false;
+    public Transform BaalAdressUI;
+    public static void ResetAdress()
+    {
+        for (int i = 0; i < 7; i++)
+        {
+            Adress[i] = -1;
+        }
+    }
+    void Start()
+    {
+        WH = transform.GetChild(0).gameObject;
+        WHp = transform.GetChild(1).GetComponent<ParticleSystem>();
+        WHpp = transform.GetChild(2).GetComponent<ParticleSystem>();
+        PlaySound = false;
+        ResetAdress();
+        ON = false;
+        Debug.Log("NewBaal");
+        GotBaalSymHere = false;
+        BaalAdressPROG = 0;
+        for (int i = 0; i < 7; i++)
+        {
+            BaalAdress[i] = 0;
+        }
+        bool TheSame = false;
+        for (int i = 0; i < 7; i++)
+        {
+            
+            int KEY = Random.Range(1, 27);
+            TheSame = false;
+            for (int a = 0; a < 7; a++)
+            {
+                if (BaalAdress[a] == KEY)
+                {
+                    TheSame = true;
+                }
+            }
+            if (TheSame == false)
+            {
+                BaalAdress[i] = KEY;
+                BaalAdressUI.GetChild(i +1).GetComponent<KeyShow>().Key = KEY;
+                Debug.Log(KEY);
+            }
+            else
+            {
+                i--;
+            }
+        }
+    }
+
+    void Update()
+    {
+        if (GotBaalSymHere == true)
+        {
+            BaalAdressUI.GetChild(BaalAdressPROG).gameObject.SetActive(true);
+        }
+        if (PlaySound == true)
+        {
+            if (ON == true)
+            {
+                OnSound.Play();
+            }
+            else
+            {
+                OffSound.Play();
+            }
+            PlaySound = false;
+        }
+    }
+    public static void TurnOn()
+    {
+        ON = true;
+        PlaySound = true;
+        WH.gameObject.SetActive(true);
+        WHp.Play();
+    }
+    public static void TurnOff()
+    {
+        if (ON == true)
+        {
+            ON = false;
+            if(PLmove.TransitionTimer == -1)
+            {
+                PlaySound = true;
+            }
+            WHpp.Play();
+        }
+        WH.gameObject.SetActive(false);
+    }
+}
