@@ -55,6 +55,8 @@ public static class Scene
         Player.P90Bullet = Bullet("P90bullet", "Enemy", "Player", 40f);
         Player.ZatniktelBullet = Bullet("ZatBullet", "Enemy", "Player", 40f);
         Player.StaffBullet = Bullet("StaffBullet", "Enemy", "Player", 40f);
+        Player.BulletLOut = Obj("BulletLOut", body.transform, -0.3f, -0.8f).transform;
+        Player.BulletROut = Obj("BulletROut", body.transform, 0.3f, -0.8f).transform;
         Player.Knife = Model(body.transform, "Knife", "knife");
         Player.Staff = Model(body.transform, "Staff", "StaffHit");
         Player.WeapIconFold = Obj("WeaponIcons", Menu.UIplay.transform);
@@ -88,6 +90,7 @@ public static class Scene
         GameObject sgc = Obj("SGC");
         GameObject dummy = Solid(Obj("TargetDummy", sgc.transform, -4f, -3f), 0.5f, false);
         dummy.tag = "Enemy";
+        dummy.layer = 18;
         dummy.AddComponent<EnemyDamage>();
         GameObject goauld = Obj("GoauldBase");
         GameObject room = Solid(Obj("BossRoom", goauld.transform, 0f, -15f), 3f, true);

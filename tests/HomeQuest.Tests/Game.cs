@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,14 +9,33 @@ using Xunit;
 // Runs the scene that examples/Play builds, with the program's own input lines.
 static class Game
 {
+    // The scripts' static fields as a fresh program has them, restored before each run as Unity's domain reload does.
+    static readonly (FieldInfo field, object value)[] statics = typeof(PLmove).Assembly.GetTypes()
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Copy(f.GetValue(null)))).ToArray();
+
+    static object Copy(object value) => value is Array array ? array.Clone() : value;
+
     public static string Run(params string[] lines)
     {
+        foreach (var (field, value) in statics)
+        {
+            field.SetValue(null, Copy(value));
+        }
         Play.New();
-        Random.InitState(7);
+        UnityEngine.Random.InitState(7);
         return Then(lines);
     }
 
-    public static string Then(params string[] lines) => lines.Select(Play.Handle).LastOrDefault();
+    public static string Then(params string[] lines)
+    {
+        string shown = null;
+        foreach (string line in lines)
+        {
+            shown = Play.Handle(line);
+        }
+        return shown;
+    }
 
     // Starts a game and lets the transition end.
     public static string Started(params string[] lines) => Run(new[] { "start", "110" }.Concat(lines).ToArray());
