@@ -39,4 +39,16 @@ static class Game
 
     // Starts a game and lets the transition end.
     public static string Started(params string[] lines) => Run(new[] { "start", "110" }.Concat(lines).ToArray());
+
+    // Dials the address as WriteADRESS leaves it, and steps into the wormhole until the trip and its transition are done.
+    public static void Travel(params int[] address)
+    {
+        GATE.TurnOn();
+        address.CopyTo(GATE.Adress, 0);
+        Scene.Player.transform.position = Vector3.zero;
+        Then("110");
+    }
+
+    // A copy of the prefab in the current area.
+    public static GameObject Put(GameObject prefab, Vector3 at) => UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity, SPAWNER.Spawner.GetChild(0));
 }

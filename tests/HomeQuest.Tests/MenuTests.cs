@@ -189,14 +189,14 @@ public class MenuTests
     public void GateTripSetsThePlanetsCondition()
     {
         Game.Started();
-        Travel(3, 2, 3, 4, 5, 6, 7);
+        Game.Travel(3, 2, 3, 4, 5, 6, 7);
         Assert.Equal("Toxic air", Scene.Player.Con2.text);
         Game.Then("250");
         Assert.Equal(99f, PLmove.Lives);
         PLmove.ToxicAirDefende = true;
         Game.Then("250");
         Assert.Equal(99f, PLmove.Lives);
-        Travel(3, 13, 3, 4, 5, 6, 7);
+        Game.Travel(3, 13, 3, 4, 5, 6, 7);
         Assert.Equal(("Darknes", ""), (Scene.Player.Con1.text, Scene.Player.Con2.text));
         Assert.False(Scene.Player.Light.activeSelf);
     }
@@ -238,18 +238,9 @@ public class MenuTests
         return PLmove.Lives;
     }
 
-    static void Travel(params int[] address)
-    {
-        GATE.TurnOn();
-        address.CopyTo(GATE.Adress, 0);
-        Scene.Player.transform.position = Vector3.zero;
-        Game.Then("60");
-    }
-
     static void Hit(string bullet)
     {
-        GameObject prefab = (GameObject)typeof(GoauldGuard).GetField(bullet).GetValue(Scene.World.Goaulds[0].GetComponent<GoauldGuard>());
-        UnityEngine.Object.Instantiate(prefab, At, Quaternion.identity, null);
+        Game.Put((GameObject)typeof(GoauldGuard).GetField(bullet).GetValue(Scene.World.Goaulds[0].GetComponent<GoauldGuard>()), At);
         Game.Then("");
     }
 
