@@ -102,6 +102,8 @@ public static class Scene
         boss.UIwin = Player.UIwin = Obj("Win", Menu.transform);
         boss.UIwin.SetActive(false);
         Fill(boss);
+        Solid(boss.Close, 1f, false).tag = "wall";
+        boss.Close.transform.localPosition = new Vector3(0f, 0f, 3f);
 
         // The world: SPAWNER, before the stargate.
         World = Obj("World").AddComponent<SPAWNER>();
