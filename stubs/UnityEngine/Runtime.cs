@@ -25,7 +25,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime => Engine.FixedStep * timeScale;
-        public static float time => Engine.time;
     }
 
     public static class Random
