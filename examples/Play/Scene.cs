@@ -77,7 +77,7 @@ public static class Scene
         Fill(Player);
         Player.Light.SetActive(true);
 
-        GameObject eye = Obj("Main Camera", null, 0f, -6f);
+        GameObject eye = Obj("Main Camera");
         eye.tag = "MainCamera";
         eye.transform.localPosition = new Vector3(0f, 17f, -6f);
         eye.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
