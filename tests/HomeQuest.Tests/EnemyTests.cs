@@ -10,8 +10,7 @@ using Xunit;
 public class EnemyTests
 {
     static Vector3 At => Scene.Player.transform.position;
-    static Transform Area => SPAWNER.Spawner.GetChild(0);
-    static IEnumerable<string> Items => Enumerable.Range(0, Area.childCount).Select(i => Area.GetChild(i).name);
+    static IEnumerable<string> Items => Game.Items.Select(t => t.name);
     static GameObject Slime => Scene.World.SlimeSpawner.GetComponent<SLimeSpawner>().Slime;
     static GameObject Worm => Scene.World.SlimeSpawner.GetComponent<SLimeSpawner>().Worm;
     static EnemyDamage Dummy => Scene.World.SGCfold.transform.GetChild(0).GetComponent<EnemyDamage>();

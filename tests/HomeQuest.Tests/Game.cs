@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -49,6 +50,10 @@ static class Game
         Then("110");
     }
 
+    // The current area, where the planet's objects and what they drop stand.
+    public static Transform Area => SPAWNER.Spawner.GetChild(0);
+    public static IEnumerable<Transform> Items => Enumerable.Range(0, Area.childCount).Select(Area.GetChild);
+
     // A copy of the prefab in the current area.
-    public static GameObject Put(GameObject prefab, Vector3 at) => UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity, SPAWNER.Spawner.GetChild(0));
+    public static GameObject Put(GameObject prefab, Vector3 at) => UnityEngine.Object.Instantiate(prefab, at, Quaternion.identity, Area);
 }

@@ -8,8 +8,6 @@ using Xunit;
 public class GateTests
 {
     static readonly string[] toBase = { "t", "o", "b", "a", "s", "e", "x" };
-    static Transform Area => SPAWNER.Spawner.GetChild(0);
-    static IEnumerable<Transform> Items => Enumerable.Range(0, Area.childCount).Select(Area.GetChild);
     static GameObject Prompt => Scene.Roots.Single(t => t.name == "Panel").GetComponent<Interract>().IntertButton;
     static int[] Slots => Enumerable.Range(1, 7).Select(i => Scene.Dial.KeyArray.GetChild(i).GetComponent<KeyShow>().Key).ToArray();
     static bool Key(int symbol) => Scene.Dial.Keyboard.GetChild(symbol).gameObject.activeSelf;
@@ -56,10 +54,10 @@ public class GateTests
         Assert.Contains("planet", Game.Then("50"));
         Assert.False(GATE.ON || GATE.WH.activeSelf);
         Assert.True(GATE.WHpp.isPlaying);
-        Assert.Equal(8, Area.childCount);
+        Assert.Equal(8, Game.Area.childCount);
         Game.Travel(20, 15, 2, 1, 19, 5, 24);
         Assert.True(Scene.World.SGCfold.activeSelf);
-        Assert.Equal(0, Area.childCount);
+        Assert.Equal(0, Game.Area.childCount);
     }
 
     [Fact]
@@ -84,13 +82,13 @@ public class GateTests
         for (int found = 1; found <= 2; found++)
         {
             Game.Travel(1, 1, 1, 1, 1, 1, 1);
-            Transform chest = Items.Single(t => t.name == "Chest");
+            Transform chest = Game.Items.Single(t => t.name == "Chest");
             Scene.Player.transform.position = chest.position + new Vector3(1.2f, 0f, 0f);
             Game.Then("", "Jump");
             Assert.True(chest.GetComponent<CHESTscript>().OpenChest.isPlaying);
             Assert.Equal(found, GATE.BaalAdressPROG);
             Assert.Contains("baal " + string.Join(" ", GATE.BaalAdress.Take(found)), Game.Then("100"));
-            Assert.Null(Items.FirstOrDefault(t => t.name == "Chest"));
+            Assert.Null(Game.Items.FirstOrDefault(t => t.name == "Chest"));
         }
         Game.Travel(GATE.BaalAdress.ToArray());
         Assert.True(Scene.World.GOAULDfold.activeSelf);
@@ -102,16 +100,16 @@ public class GateTests
         Game.Started();
         Game.Travel(1, 1, 5, 4, 1, 1, 1);
         var names = new[] { "Grass", "Flower", "Tree", "Stone", "Guard", "SlimeSpawner", "Chest", "NPC" };
-        Assert.Equal(names.OrderBy(n => n), Items.Select(t => t.name).OrderBy(n => n));
+        Assert.Equal(names.OrderBy(n => n), Game.Items.Select(t => t.name).OrderBy(n => n));
         Assert.Equal(Scene.World.Decorations[4].GrassTint, Scene.World.GrassM.color);
         Assert.Equal(Scene.World.Decorations[4].StoneTint, Scene.World.StoneM.color);
         Assert.Equal(Scene.World.SLimeColor[3], Scene.World.SlimeM.color);
         Scene.Player.transform.position = new Vector3(100f, 0f, 0f);
         Game.Then("", "");
-        Assert.Equal(16, Area.childCount);
-        Assert.Equal(8, Items.Count(t => t.position.x > 50f));
+        Assert.Equal(16, Game.Area.childCount);
+        Assert.Equal(8, Game.Items.Count(t => t.position.x > 50f));
         Game.Then("");
-        Assert.Equal(16, Area.childCount);
+        Assert.Equal(16, Game.Area.childCount);
     }
 
     [Fact]
@@ -144,7 +142,7 @@ public class GateTests
                 Vector3 at = Scene.Player.transform.position + new Vector3(1.2f, 0f, 0f);
                 GameObject chest = Game.Put(Scene.World.Chest, at);
                 Game.Then("", "Jump");
-                Transform[] drops = Items.Where(t => t.position.Equals(at) && loot.Contains(t.name)).ToArray();
+                Transform[] drops = Game.Items.Where(t => t.position.Equals(at) && loot.Contains(t.name)).ToArray();
                 Assert.Equal(drops[0].name == "Naq" ? 5 : 2, drops.Length);
                 seen.Add(drops[0].name);
                 Array.ForEach(drops, d => UnityEngine.Object.Destroy(d.gameObject));
@@ -222,6 +220,6 @@ public class GateTests
         Game.Then("Jump");
         Assert.Equal((2, 10), (PLmove.Weapon, PLmove.Ammo));
         Game.Then("");
-        Assert.Empty(Items);
+        Assert.Empty(Game.Items);
     }
 }
