@@ -28,7 +28,7 @@ public static class Play
     }
 
     // One step: key and button names are held, `mouse X Y` moves the pointer, a number N runs N frames,
-    // and the words of the scene's UI buttons click them.
+    // and the words of the scene's UI buttons click them while their screens are shown.
     public static string Handle(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -38,15 +38,22 @@ public static class Play
         {
             if (words[i] == "mouse" && i + 2 < words.Length)
             {
-                Input.mousePosition = new Vector3(float.Parse(words[++i], CultureInfo.InvariantCulture), float.Parse(words[++i], CultureInfo.InvariantCulture), 0f);
+                string x = words[++i], y = words[++i];
+                if (float.TryParse(x, NumberStyles.Float, CultureInfo.InvariantCulture, out float mouseX) && float.TryParse(y, NumberStyles.Float, CultureInfo.InvariantCulture, out float mouseY))
+                {
+                    Input.mousePosition = new Vector3(mouseX, mouseY, 0f);
+                }
             }
             else if (int.TryParse(words[i], out int n))
             {
                 frames = n;
             }
-            else if (buttons.TryGetValue(words[i], out Action click))
+            else if (buttons.TryGetValue(words[i], out var button))
             {
-                EventSystem.Clicks.Add(click);
+                if (button.shown())
+                {
+                    EventSystem.Clicks.Add(button.click);
+                }
             }
             else
             {
@@ -61,16 +68,17 @@ public static class Play
         return Show();
     }
 
-    static readonly Dictionary<string, Action> buttons = new Dictionary<string, Action>
+    // Each button clicks only while the screen that holds it is shown.
+    static readonly Dictionary<string, (Func<bool> shown, Action click)> buttons = new Dictionary<string, (Func<bool>, Action)>
     {
-        ["start"] = () => { Scene.Menu.ButtonPresed(); Scene.Menu.StartPressed(); },
-        ["exit"] = () => Scene.Menu.ExitPressed(),
-        ["restart"] = () => Scene.Menu.ExitPressedGGGGG(),
-        ["quit"] = () => Scene.Menu.EndGame(),
-        ["twitter"] = () => Scene.Menu.Twitter(),
-        ["pause"] = () => Scene.Player.PauseContinu(),
-        ["continue"] = () => Scene.Player.WINmes(),
-        ["interact"] = () => Scene.Dial.OnInteractButton(),
+        ["start"] = (() => Scene.Menu.mainMenu.activeInHierarchy, () => { Scene.Menu.ButtonPresed(); Scene.Menu.StartPressed(); }),
+        ["quit"] = (() => Scene.Menu.mainMenu.activeInHierarchy, () => Scene.Menu.EndGame()),
+        ["twitter"] = (() => Scene.Menu.mainMenu.activeInHierarchy, () => Scene.Menu.Twitter()),
+        ["pause"] = (() => Scene.Menu.UIplay.activeInHierarchy || Scene.Menu.Pause.activeInHierarchy, () => Scene.Player.PauseContinu()),
+        ["exit"] = (() => Scene.Menu.Pause.activeInHierarchy, () => Scene.Menu.ExitPressed()),
+        ["continue"] = (() => Scene.Player.UIwin.activeInHierarchy, () => Scene.Player.WINmes()),
+        ["restart"] = (() => Scene.Player.UIwin.activeInHierarchy, () => Scene.Menu.ExitPressedGGGGG()),
+        ["interact"] = (() => Scene.Panel.IntertButton.activeInHierarchy, () => Scene.Dial.OnInteractButton()),
     };
 
     // The shown screens, where the player is, the HUD texts (grey ones, not yet bought, left out), prompts, symbols, the gate and the player.

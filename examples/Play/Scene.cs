@@ -14,6 +14,7 @@ public static class Scene
     public static PLmove Player;
     public static GATE Gate;
     public static WriteADRESS Dial;
+    public static Interract Panel;
     public static SPAWNER World;
     static readonly Dictionary<string, Object> shared = new Dictionary<string, Object>();
     static Transform prefabs;
@@ -192,7 +193,7 @@ public static class Scene
         Fill(Gate);
         GameObject panel = Solid(Obj("Panel", null, 4f, -3f), 1.5f, true);
         panel.tag = "panel";
-        Fill(panel.AddComponent<Interract>());
+        Panel = Fill(panel.AddComponent<Interract>());
         GameObject screen = Obj("DialScreen");
         Dial = screen.AddComponent<WriteADRESS>();
         Dial.KeyArray = Obj("KeyArray", screen.transform).transform;

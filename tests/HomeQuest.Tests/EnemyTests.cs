@@ -206,6 +206,8 @@ public class EnemyTests
         Game.Then("");
         Assert.True(Scene.Player.UIwin.activeSelf && !boss.Close.activeSelf && PLmove.Paused);
         Assert.Equal(10000, PLmove.Naquadah);
+        Assert.StartsWith("play | Goa'uld base ", Game.Then("continue"));
+        Assert.Equal((false, 1f), (PLmove.Paused, Time.timeScale));
     }
 
     [Fact]

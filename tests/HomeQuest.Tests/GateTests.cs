@@ -8,7 +8,7 @@ using Xunit;
 public class GateTests
 {
     static readonly string[] toBase = { "t", "o", "b", "a", "s", "e", "x" };
-    static GameObject Prompt => Scene.Roots.Single(t => t.name == "Panel").GetComponent<Interract>().IntertButton;
+    static GameObject Prompt => Scene.Panel.IntertButton;
     static int[] Slots => Enumerable.Range(1, 7).Select(i => Scene.Dial.KeyArray.GetChild(i).GetComponent<KeyShow>().Key).ToArray();
     static bool Key(int symbol) => Scene.Dial.Keyboard.GetChild(symbol).gameObject.activeSelf;
 

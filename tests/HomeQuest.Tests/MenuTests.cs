@@ -33,13 +33,14 @@ public class MenuTests
         PLmove.Weapon = 1;
         PLmove.Ammo = 5;
         PLmove first = Scene.Player;
-        Assert.Contains("transition", Game.Then("exit", "45"));
+        Assert.Contains("transition", Game.Then("Cancel", "exit", "45"));
         Assert.Same(first, Scene.Player);
         Assert.StartsWith("menu ", Game.Then("10"));
         Assert.NotSame(first, Scene.Player);
         Assert.Equal((100f, 0, 0), (PLmove.Lives, PLmove.Naquadah, PLmove.Weapon));
 
         PLmove second = Scene.Player;
+        second.UIwin.SetActive(true);
         Game.Then("restart");
         Assert.NotSame(second, Scene.Player);
 
@@ -51,6 +52,25 @@ public class MenuTests
         Assert.Contains("https://twitter.com/ExampleStudio", output.ToString());
         Game.Then("quit");
         Assert.True(Application.quitRequested);
+    }
+
+    [Fact]
+    public void AButtonClicksOnlyWhileItsScreenIsShownAndABadPointerIsIgnored()
+    {
+        Game.Started();
+        PLmove first = Scene.Player;
+        Vector3 pointer = Input.mousePosition;
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        string shown = Game.Then("continue", "start", "exit", "restart", "twitter", "interact", "mouse x y", "5");
+        Console.SetOut(console);
+        Assert.StartsWith("play | SGC | Naq=0 ", shown);
+        Assert.Same(first, Scene.Player);
+        Assert.DoesNotContain("Open", output.ToString());
+        Assert.Equal(pointer, Input.mousePosition);
+        Assert.StartsWith("pause ", Game.Then("Cancel", "continue", "5"));
+        Assert.StartsWith("play ", Game.Then("pause"));
     }
 
     [Fact]
@@ -140,7 +160,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void PauseAndTheWinScreen()
+    public void Pause()
     {
         Game.Run("Cancel");
         Assert.False(PLmove.Paused && Scene.Menu.Pause.activeSelf);
@@ -151,11 +171,6 @@ public class MenuTests
         Assert.StartsWith("play ", Game.Then("Cancel"));
         Assert.StartsWith("pause ", Game.Then("pause"));
         Assert.StartsWith("play ", Game.Then("pause"));
-
-        Assert.StartsWith("play win ", Game.Then("continue"));
-        Assert.Equal((10000, 0f), (PLmove.Naquadah, Time.timeScale));
-        Game.Then("continue");
-        Assert.Equal((false, 1f), (Scene.Player.UIwin.activeSelf, Time.timeScale));
     }
 
     [Fact]
