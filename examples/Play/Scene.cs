@@ -59,6 +59,16 @@ public static class Scene
         Player.BulletLOut = Obj("BulletLOut", body.transform, -0.3f, -0.8f).transform;
         Player.BulletROut = Obj("BulletROut", body.transform, 0.3f, -0.8f).transform;
         Player.Knife = Model(body.transform, "Knife", "knife");
+        // The knife's clip: its collider reaches out only while the knife swings.
+        Collider blade = Player.Knife.GetComponent<Collider>();
+        blade.enabled = false;
+        Player.Anim.ParameterSet = (name, value) =>
+        {
+            if (name == "KnifeState")
+            {
+                blade.enabled = (int)value != 0;
+            }
+        };
         Player.Staff = Model(body.transform, "Staff", "StaffHit");
         Player.WeapIconFold = Obj("WeaponIcons", Menu.UIplay.transform);
         foreach (string icon in new[] { "Knife", "P90", "Zat", "Staff" })

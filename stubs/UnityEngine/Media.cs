@@ -33,12 +33,21 @@ namespace UnityEngine
         // An event of the object's clips: the method is called on its scripts once every period.
         public void AddEvent(string method, float period) => events.Add(new Event { method = method, period = period });
 
-        public void SetBool(string name, bool value) => values[name] = value;
-        public void SetInteger(string name, int value) => values[name] = value;
-        public void SetFloat(string name, float value) => values[name] = value;
+        // What the host's clips do when a parameter is set, bound by the host.
+        public Action<string, object> ParameterSet;
+
+        public void SetBool(string name, bool value) => Set(name, value);
+        public void SetInteger(string name, int value) => Set(name, value);
+        public void SetFloat(string name, float value) => Set(name, value);
         public bool GetBool(string name) => values.TryGetValue(name, out object v) && (bool)v;
         public int GetInteger(string name) => values.TryGetValue(name, out object v) ? (int)v : 0;
         public float GetFloat(string name) => values.TryGetValue(name, out object v) ? (float)v : 0f;
+
+        void Set(string name, object value)
+        {
+            values[name] = value;
+            ParameterSet?.Invoke(name, value);
+        }
 
         internal override void Copied()
         {

@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
         public bool isTrigger;
+        public bool enabled = true;
 
         // The body that moves this collider: its own object's, or a parent's.
         internal Rigidbody attachedRigidbody
@@ -48,9 +49,12 @@ namespace UnityEngine
     {
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
+        // A disabled collider touches nothing.
+        static IEnumerable<Collider> Colliders => Engine.Live<Collider>().Where(c => c.enabled);
+
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
-            return Engine.Live<Collider>().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0
+            return Colliders.Where(c => (layerMask & (1 << c.gameObject.layer)) != 0
                 && !(c.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore)
                 && c.Touches(position, radius)).ToArray();
         }
@@ -62,7 +66,7 @@ namespace UnityEngine
                 body.transform.position += body.velocity * deltaTime;
                 body.velocity *= Math.Max(0f, 1f - body.drag * deltaTime);
             }
-            List<Collider> colliders = Engine.Live<Collider>().ToList();
+            List<Collider> colliders = Colliders.ToList();
             var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var centres = colliders.Select(c => c.transform.position).ToList();
             var now = new HashSet<(Collider, Collider)>();

@@ -43,9 +43,11 @@ public class EnemyTests
         guard = Put<GoauldGuard>(Scene.World.Goaulds[0], 0f);
         Game.Then("");
         Assert.Equal(95f, PLmove.Lives);
+        PLmove.NOworldACTION = false;
+        Game.Then("Fire1");
         guard.transform.position = Scene.Player.Knife.position + new Vector3(1f, 0f, 0f);
         health = guard.Health;
-        Game.Then("50");
+        Game.Then("Fire1 50");
         Assert.Equal(health - 40f, guard.Health, 1);
         guard.Health = 0f;
         Game.Then("");
@@ -245,20 +247,31 @@ public class EnemyTests
     public void TheDummyLogsItsHealth()
     {
         Game.Started();
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        foreach (GameObject bullet in new[] { Scene.Player.P90Bullet, Scene.Player.StaffBullet, Scene.Player.ZatniktelBullet, Scene.Player.ZatniktelBullet })
+        string printed = Game.Printed(() =>
         {
-            Hit(bullet, Dummy);
-            Game.Then("");
-        }
-        Console.SetOut(console);
-        Assert.Equal(new[] { "90", "10", "10", "KILL", "0" }, output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries));
+            foreach (GameObject bullet in new[] { Scene.Player.P90Bullet, Scene.Player.StaffBullet, Scene.Player.ZatniktelBullet, Scene.Player.ZatniktelBullet })
+            {
+                Hit(bullet, Dummy);
+                Game.Then("");
+            }
+        });
+        Assert.Equal(new[] { "90", "10", "10", "KILL", "0" }, printed.Split('\n', StringSplitOptions.RemoveEmptyEntries));
         Game.Run("start", "110");
         Scene.Player.transform.position = Dummy.transform.position;
-        Game.Then("50");
+        Game.Then("Fire1", "Fire1 50");
         Assert.Equal(100f - 20f, Health(Dummy), 1);
+    }
+
+    [Fact]
+    public void TheKnifeHurtsOnlyWhileSwung()
+    {
+        Game.Started();
+        Scene.Player.transform.position = Dummy.transform.position;
+        Assert.Equal("", Game.Printed(() => Game.Then("50")));
+        Game.Then("Fire1 10", "");
+        float health = Health(Dummy);
+        Game.Then("50");
+        Assert.Equal(health, Health(Dummy));
     }
 
     static (GameObject canvas, UnityEngine.UI.Slider bar, AudioSource sound) Parts(Component enemy) => enemy switch

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -36,6 +37,17 @@ static class Game
             shown = Play.Handle(line);
         }
         return shown;
+    }
+
+    // What the scripts and the program print while this runs.
+    public static string Printed(Action run)
+    {
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        run();
+        Console.SetOut(console);
+        return output.ToString();
     }
 
     // Starts a game and lets the transition end.

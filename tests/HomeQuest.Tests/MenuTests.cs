@@ -44,12 +44,7 @@ public class MenuTests
         Game.Then("restart");
         Assert.NotSame(second, Scene.Player);
 
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        Game.Then("twitter");
-        Console.SetOut(console);
-        Assert.Contains("https://twitter.com/ExampleStudio", output.ToString());
+        Assert.Contains("https://twitter.com/ExampleStudio", Game.Printed(() => Game.Then("twitter")));
         Game.Then("quit");
         Assert.True(Application.quitRequested);
     }
@@ -60,14 +55,10 @@ public class MenuTests
         Game.Started();
         PLmove first = Scene.Player;
         Vector3 pointer = Input.mousePosition;
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        string shown = Game.Then("continue", "start", "exit", "restart", "twitter", "interact", "mouse x y", "5");
-        Console.SetOut(console);
-        Assert.StartsWith("play | SGC | Naq=0 ", shown);
+        string printed = Game.Printed(() => Game.Then("continue", "start", "exit", "restart", "twitter", "interact", "mouse x y", "5"));
+        Assert.StartsWith("play | SGC | Naq=0 ", Play.Show());
         Assert.Same(first, Scene.Player);
-        Assert.DoesNotContain("Open", output.ToString());
+        Assert.DoesNotContain("Open", printed);
         Assert.Equal(pointer, Input.mousePosition);
         Assert.StartsWith("pause ", Game.Then("Cancel", "continue", "5"));
         Assert.StartsWith("play ", Game.Then("pause"));
