@@ -93,9 +93,7 @@ public static class Scene
         eye.transform.localPosition = new Vector3(0f, 17f, -6f);
         eye.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
         eye.AddComponent<Camera>();
-        CameraMov follow = eye.AddComponent<CameraMov>();
-        follow.Follow = body.transform;
-        follow.speed = 0.1f;
+        eye.AddComponent<CameraMov>().Follow = body.transform;
 
         // The SGC with its target dummy, and the Goa'uld base with the boss room and Baal.
         GameObject sgc = Obj("SGC");

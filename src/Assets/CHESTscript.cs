@@ -5,6 +5,7 @@ public class CHESTscript : MonoBehaviour
 {
     public GameObject IntertButton;
     bool Picked;
+    bool PlayerNear;
     public GameObject P90;
     public GameObject Staff;
     public GameObject Zat;
@@ -26,11 +27,7 @@ public class CHESTscript : MonoBehaviour
         if (other.CompareTag("Player") && !PLmove.NOworldACTION)
         {
             IntertButton.SetActive(true);
-            if (Input.GetButtonDown("Jump"))
-            {
-               
-                GetItem(true);
-            }
+            PlayerNear = true;
         }
         else if (other.CompareTag("Player") && PLmove.NOworldACTION)
         {
@@ -44,6 +41,16 @@ public class CHESTscript : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             IntertButton.SetActive(false);
+            PlayerNear = false;
+        }
+    }
+
+    // The pick button is read each frame, as a physics step does not come every frame.
+    void Update()
+    {
+        if (PlayerNear && Input.GetButtonDown("Jump"))
+        {
+            GetItem(true);
         }
     }
 

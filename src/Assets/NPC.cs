@@ -5,6 +5,7 @@ public class NPC : MonoBehaviour
 {
     public GameObject IntertButton;
     bool Picked;
+    bool PlayerNear;
     public TextMeshProUGUI Text;
     public TextMeshProUGUI Value;
     int RND;
@@ -85,11 +86,8 @@ public class NPC : MonoBehaviour
         if (other.CompareTag("Player") && !PLmove.NOworldACTION)
         {
             IntertButton.SetActive(true);
-            if (Input.GetButtonDown("Jump"))
-            {
-                GetItem(true);
-            }
-            else if (RND == 5 || RND == 6)
+            PlayerNear = true;
+            if (RND == 5 || RND == 6)
             {
                 if (Picked)
                 {
@@ -108,6 +106,16 @@ public class NPC : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             IntertButton.SetActive(false);
+            PlayerNear = false;
+        }
+    }
+
+    // The pick button is read each frame, as a physics step does not come every frame.
+    void Update()
+    {
+        if (PlayerNear && Input.GetButtonDown("Jump"))
+        {
+            GetItem(true);
         }
     }
 

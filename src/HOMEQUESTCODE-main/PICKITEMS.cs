@@ -5,6 +5,7 @@ public class PickItem : MonoBehaviour
     public GameObject IntertButton;
     public int weaponType;
     private bool Picked;
+    private bool PlayerNear;
 
     private void OnTriggerEnter(Collider other)
     {
@@ -20,11 +21,7 @@ public class PickItem : MonoBehaviour
         if(other.CompareTag("Player") && !PLmove.NOworldACTION)
         {
             IntertButton.SetActive(true);
-            if(Input.GetButtonDown("Jump"))
-            {
-                GetItem(true);
-            }
-            
+            PlayerNear = true;
         }
         else if(other.CompareTag("Player") && PLmove.NOworldACTION)
         {
@@ -38,6 +35,16 @@ public class PickItem : MonoBehaviour
         if(other.CompareTag("Player"))
         {
             IntertButton.SetActive(false);
+            PlayerNear = false;
+        }
+    }
+
+    // The pick button is read each frame, as a physics step does not come every frame.
+    private void Update()
+    {
+        if(PlayerNear && !PLmove.NOworldACTION && Input.GetButtonDown("Jump"))
+        {
+            GetItem(true);
         }
     }
     

@@ -46,6 +46,7 @@ public class PLmove : MonoBehaviour
     private float ShootTime = -1;
     int ZatSw = 1;
     bool StaffEnearby = false;
+    bool PanelNearby = false;
 
     public Animator Anim;
     public GameObject P90Bullet;
@@ -125,9 +126,9 @@ public class PLmove : MonoBehaviour
     }
     private void OnTriggerStay(Collider other)
     {
-        if (other.CompareTag("panel") && Input.GetButtonDown("Jump") && PLmove.NOworldACTION == false)
+        if (other.CompareTag("panel"))
         {
-            WriteAdressUI.gameObject.SetActive(true);
+            PanelNearby = PLmove.NOworldACTION == false;
         }
         if (other.CompareTag("coord"))
         {
@@ -136,6 +137,13 @@ public class PLmove : MonoBehaviour
         if (other.CompareTag("collectable"))
         {
             PickItem.Play();
+        }
+    }
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.CompareTag("panel"))
+        {
+            PanelNearby = false;
         }
     }
     private void OnTriggerEnter(Collider other)
@@ -222,6 +230,11 @@ public class PLmove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Jump at the panel is read each frame, as a physics step does not come every frame.
+        if (PanelNearby && Input.GetButtonDown("Jump") && PLmove.NOworldACTION == false)
+        {
+            WriteAdressUI.gameObject.SetActive(true);
+        }
         if (ZatTimer != -1)
         {
             ZatTimer += Time.deltaTime;

@@ -49,8 +49,10 @@ public class GateTests
     [Fact]
     public void GoThroughTheGateToAPlanetAndBackToTheSGC()
     {
-        Game.Started("d 35", "w 30", "Jump", "", "a", "b", "c", "d", "e", "f", "g", "Jump", "a 25", "w 15");
-        Assert.Contains("transition", Game.Then("50"));
+        Game.Started("d 35", "w 30", "Jump", "", "a", "b", "c", "d", "e", "f", "g", "Jump");
+        Game.Put(Scene.Player.P90Bullet, GATE.WH.transform.position);
+        Assert.DoesNotContain("transition", Game.Then(""));
+        Assert.Contains("transition", Game.Then("a 25", "w 15", "50"));
         Assert.Contains("planet", Game.Then("50"));
         Assert.False(GATE.ON || GATE.WH.activeSelf);
         Assert.True(GATE.WHpp.isPlaying);

@@ -12,7 +12,7 @@ public class CameraMov : MonoBehaviour
 
         if ((Goal - Pos).magnitude >= 0.1f)
         {
-            transform.Translate((Goal - Pos) * speed, Space.World);
+            transform.Translate((Goal - Pos) * speed * Time.deltaTime, Space.World);
         }
 
     }

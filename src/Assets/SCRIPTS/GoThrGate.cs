@@ -6,9 +6,12 @@ public class GoThrGate : MonoBehaviour
     public AudioSource GoThrSound;
     private void OnTriggerEnter(Collider other)
     {
-        PLmove.TransitionTimer = 0;
-        GoThrSound.Play();
-        Sended = false;
+        if (other.CompareTag("Player"))
+        {
+            PLmove.TransitionTimer = 0;
+            GoThrSound.Play();
+            Sended = false;
+        }
     }
     void Start()
     {
