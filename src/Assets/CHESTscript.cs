@@ -79,39 +79,39 @@ public class CHESTscript : MonoBehaviour
                 int RND = Random.Range(0, RandomKey);
                 if (RND >= 0 && RND <= 10)
                 {
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
                 }
                 else if (RND > 10 && RND <= 14)
                 {
-                    Instantiate(Heart, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Heart, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
+                    Instantiate(Heart, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Heart, transform.position, Quaternion.identity, transform.parent);
                 }
                 else if (RND > 14 && RND <= 19)
                 {
-                    Instantiate(P90, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(P90, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
+                    Instantiate(P90, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(P90, transform.position, Quaternion.identity, transform.parent);
                 }
                 else if (RND > 19 && RND <= 21)
                 {
-                    Instantiate(Zat, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Zat, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
+                    Instantiate(Zat, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Zat, transform.position, Quaternion.identity, transform.parent);
                 }
                 else if (RND > 21)
                 {
-                    Instantiate(Staff, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Staff, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
+                    Instantiate(Staff, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Staff, transform.position, Quaternion.identity, transform.parent);
                 }
                 else
                 {
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
-                    Instantiate(Naq, transform.position, Quaternion.Euler(0f, 0f, 0f), transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
+                    Instantiate(Naq, transform.position, Quaternion.identity, transform.parent);
                 }
 
 

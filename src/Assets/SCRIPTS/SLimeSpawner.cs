@@ -60,34 +60,34 @@ public class SLimeSpawner : MonoBehaviour
             DestroySound.Play();
             if(Random.Range(1,50) == 4)
             {
-                Instantiate(LivesO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
+                Instantiate(LivesO, transform.position, Quaternion.identity, transform.parent);
             }
             else if(Random.Range(1,50) != 8)
             {
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
             }
             Instantiate(part, transform.position, Quaternion.Euler(90,0,0), transform.parent);
             Health = -1111f;
@@ -99,20 +99,20 @@ public class SLimeSpawner : MonoBehaviour
             {
                 if(Random.Range(0,2)== 0)
                 {
-                    Instantiate(Worm, transform.GetChild(0).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Worm, transform.GetChild(0).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Worm, transform.GetChild(1).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Worm, transform.GetChild(2).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Worm, transform.GetChild(3).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Worm, transform.GetChild(4).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Worm, transform.GetChild(4).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Worm, transform.GetChild(2).position, Quaternion.Euler(0,0,0), transform.parent);
+                    Instantiate(Worm, transform.GetChild(0).position, Quaternion.identity, transform.parent);
+                    Instantiate(Worm, transform.GetChild(0).position, Quaternion.identity, transform.parent);
+                    Instantiate(Worm, transform.GetChild(1).position, Quaternion.identity, transform.parent);
+                    Instantiate(Worm, transform.GetChild(2).position, Quaternion.identity, transform.parent);
+                    Instantiate(Worm, transform.GetChild(3).position, Quaternion.identity, transform.parent);
+                    Instantiate(Worm, transform.GetChild(4).position, Quaternion.identity, transform.parent);
+                    Instantiate(Worm, transform.GetChild(4).position, Quaternion.identity, transform.parent);
+                    Instantiate(Worm, transform.GetChild(2).position, Quaternion.identity, transform.parent);
                 }
                 else
                 {
-                    Instantiate(Slime, transform.GetChild(0).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Slime, transform.GetChild(2).position, Quaternion.Euler(0,0,0), transform.parent);
-                    Instantiate(Slime, transform.GetChild(4).position, Quaternion.Euler(0,0,0), transform.parent);
+                    Instantiate(Slime, transform.GetChild(0).position, Quaternion.identity, transform.parent);
+                    Instantiate(Slime, transform.GetChild(2).position, Quaternion.identity, transform.parent);
+                    Instantiate(Slime, transform.GetChild(4).position, Quaternion.identity, transform.parent);
                 }
 
                 Timer = 0;

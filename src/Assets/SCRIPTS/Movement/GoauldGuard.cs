@@ -115,19 +115,19 @@ public class GoauldGuard : MonoBehaviour
         {
             if (Random.Range(1, 50) == 4)
             {
-                Instantiate(LivesO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
+                Instantiate(LivesO, transform.position, Quaternion.identity, transform.parent);
             }
             else if (Random.Range(1, 50) >= 8 && Random.Range(1, 50) <= 12)
             {
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
             }
             else if (Zat)
             {
-                Instantiate(ZatO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
+                Instantiate(ZatO, transform.position, Quaternion.identity, transform.parent);
             }
             else
             {
-                Instantiate(StaffO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
+                Instantiate(StaffO, transform.position, Quaternion.identity, transform.parent);
             }
             Instantiate(part, transform.position, Quaternion.Euler(90, 0, 0), transform.parent);
             Destroy(transform.gameObject);

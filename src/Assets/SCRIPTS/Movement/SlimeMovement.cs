@@ -95,11 +95,11 @@ public class SlimeMovement : MonoBehaviour
         {
             if(Random.Range(1,14) == 4)
             {
-                Instantiate(LivesO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
+                Instantiate(LivesO, transform.position, Quaternion.identity, transform.parent);
             }
              else if(Random.Range(1,50) != 8)
             {
-                Instantiate(NaqO, transform.position, Quaternion.Euler(0, 0, 0), transform.parent);
+                Instantiate(NaqO, transform.position, Quaternion.identity, transform.parent);
             }
         Instantiate(part, transform.position, Quaternion.Euler(90,0,0), transform.parent);
         Destroy(transform.gameObject);
