@@ -118,18 +118,18 @@ public class Baal : MonoBehaviour
     }
     public void Play1foot()
     {
-        if(Physics.OverlapSphere(transform.position, 10, 131072, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
+        if(Physics.OverlapSphere(transform.position, 10, 1<<17, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
         Foot1.Play();
     }
     public void Play2foot()
     {
-        if (Physics.OverlapSphere(transform.position, 10, 131072, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
+        if (Physics.OverlapSphere(transform.position, 10, 1<<17, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
             Foot2.Play();
     }
     public void Movement()
     {
         Goal = transform.position;
-        if (Physics.OverlapSphere(transform.position, 10, 131072, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
+        if (Physics.OverlapSphere(transform.position, 10, 1<<17, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
         {           
             Goal = PLmove.PLAYERtr.position;
             LivesCanvas.SetActive(true);
@@ -144,7 +144,7 @@ public class Baal : MonoBehaviour
     }
     public void ShootSTAFF()
     {
-        if (Physics.OverlapSphere(transform.position, 10, 131072, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
+        if (Physics.OverlapSphere(transform.position, 10, 1<<17, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
         {
             if (Zat == false)
             {
@@ -164,7 +164,7 @@ public class Baal : MonoBehaviour
 
     public void ShootZAT()
     {
-        if (Physics.OverlapSphere(transform.position, 10, 131072, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false && Zat == true)
+        if (Physics.OverlapSphere(transform.position, 10, 1<<17, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false && Zat == true)
         {
             ZATshoot.Play();
             if (ZatSide == 1)

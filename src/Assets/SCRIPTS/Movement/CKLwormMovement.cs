@@ -117,7 +117,7 @@ public class CKLwormMovement : MonoBehaviour
     public void Movement()
     {
         Goal = transform.position;
-        if (Physics.OverlapSphere(transform.position, 15, 131072, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
+        if (Physics.OverlapSphere(transform.position, 15, 1<<17, QueryTriggerInteraction.Ignore).Length > 0 && PLmove.Paused == false)
         {
             Goal = PLmove.PLAYERtr.position;
             WormSound.Play();

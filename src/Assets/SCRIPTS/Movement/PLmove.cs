@@ -387,7 +387,7 @@ public class PLmove : MonoBehaviour
             }
         }
         //STAFF enemy near =>> block
-        if ((Weapon == 3) && (Physics.OverlapSphere(transform.position, 2, 262144, QueryTriggerInteraction.Collide).Length > 0))
+        if ((Weapon == 3) && (Physics.OverlapSphere(transform.position, 2, 1<<18, QueryTriggerInteraction.Collide).Length > 0))
         {
             StaffEnearby = true;
             Anim.SetBool("EnemyClose", true);
