@@ -668,13 +668,13 @@ public class PLmove : MonoBehaviour
 
         if ((ContitionNOW == 1) || (ContitionNOW == 0))
         {
-            Con1.text = "" + "";
-            Con2.text = "" + "";
+            Con1.text = "";
+            Con2.text = "";
         }
         else if (ContitionNOW == 2)
         { // 2 toxic
-            Con1.text = "" + "";
-            Con2.text = "" + "Toxic air";
+            Con1.text = "";
+            Con2.text = "Toxic air";
             timer = 0;
             TimerTick = 5;
             DamagePerTick = 1f;
@@ -683,8 +683,8 @@ public class PLmove : MonoBehaviour
 
         else if (ContitionNOW == 3)
         { // 3 HOT
-            Con1.text = "" + "";
-            Con2.text = "" + "Extreme heat";
+            Con1.text = "";
+            Con2.text = "Extreme heat";
             timer = 0;
             TimerTick = 20;
             DamagePerTick = 3f;
@@ -693,8 +693,8 @@ public class PLmove : MonoBehaviour
 
         else if (ContitionNOW == 4)
         { // 4 cold
-            Con1.text = "" + "";
-            Con2.text = "" + "Extreme cold";
+            Con1.text = "";
+            Con2.text = "Extreme cold";
             timer = 0;
             TimerTick = 10;
             DamagePerTick = 1f;
@@ -703,8 +703,8 @@ public class PLmove : MonoBehaviour
 
         else if (ContitionNOW == 5)
         { // 5 bee
-            Con1.text = "" + "";
-            Con2.text = "" + "Bee swarm";
+            Con1.text = "";
+            Con2.text = "Bee swarm";
             BeeSwarmLoop.Play();
             timer = 0;
             TimerTick = 1;
@@ -715,8 +715,8 @@ public class PLmove : MonoBehaviour
 
         else if (ContitionNOW == 6)
         { // 6 rain
-            Con1.text = "" + "Raining";
-            Con2.text = "" + "";
+            Con1.text = "Raining";
+            Con2.text = "";
             RainLoop.Play();
             SpeedAdd = 1f;
             Rain.SetActive(true);
@@ -724,23 +724,23 @@ public class PLmove : MonoBehaviour
 
         else if (ContitionNOW == 7)
         { // 7 sticky
-            Con1.text = "" + "Sticky ground";
-            Con2.text = "" + "";
+            Con1.text = "Sticky ground";
+            Con2.text = "";
             SpeedAdd = -1f;
         }
 
         else if (ContitionNOW == 8)
         { // 8 snow
-            Con1.text = "" + "Snowing";
-            Con2.text = "" + "";
+            Con1.text = "Snowing";
+            Con2.text = "";
             SpeedAdd = 2f;
             Snow.SetActive(true);
         }
 
         else if (ContitionNOW == 9)
         { // 9 quick
-            Con1.text = "" + "";
-            Con2.text = "" + "Quicksand ground";
+            Con1.text = "";
+            Con2.text = "Quicksand ground";
             ResetTimerByWalking = true;
             timer = 0;
             TimerTick = 10;
@@ -750,14 +750,14 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 10)
         { // 10 fog
-            Con1.text = "" + "Fog";
-            Con2.text = "" + "";
+            Con1.text = "Fog";
+            Con2.text = "";
             Fog.SetActive(true);
         }
         else if (ContitionNOW == 11)
         { // 11 repl!!!
-            Con1.text = "" + "";
-            Con2.text = "" + "Replicator attack";
+            Con1.text = "";
+            Con2.text = "Replicator attack";
             timer = 0;
             TimerTick = 40;
             DamagePerTick = 10f;
@@ -766,8 +766,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 12)
         { // 12 air
-            Con1.text = "" + "";
-            Con2.text = "" + "Goa'uld air strike";
+            Con1.text = "";
+            Con2.text = "Goa'uld air strike";
             timer = 0;
             TimerTick = 60;
             DamagePerTick = 30f;
@@ -776,15 +776,15 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 13)
         { // 13 dark
-            Con1.text = "" + "Darknes";
-            Con2.text = "" + "";
+            Con1.text = "Darknes";
+            Con2.text = "";
             Light.SetActive(false);
             Dark = true;
         }
         else if (ContitionNOW == 14)
         { // 14 fog+toxic
-            Con1.text = "" + "Fog";
-            Con2.text = "" + "Toxic air";
+            Con1.text = "Fog";
+            Con2.text = "Toxic air";
             timer = 0;
             TimerTick = 5;
             DamagePerTick = 0.5f;
@@ -793,8 +793,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 15)
         { // 15 ori
-            Con1.text = "" + "";
-            Con2.text = "" + "Ori's enlightenment";
+            Con1.text = "";
+            Con2.text = "Ori's enlightenment";
             timer = 0;
             TimerTick = 300;
             DamagePerTick = 95f;
@@ -803,8 +803,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 16)
         { // 16 snow+cold
-            Con1.text = "" + "Snowing";
-            Con2.text = "" + "Extreme cold";
+            Con1.text = "Snowing";
+            Con2.text = "Extreme cold";
             timer = 0;
             TimerTick = 20;
             DamagePerTick = 1f;
@@ -815,8 +815,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 17)
         { // 17 sticky+bee
-            Con1.text = "" + "Sticky ground";
-            Con2.text = "" + "Bee swarm";
+            Con1.text = "Sticky ground";
+            Con2.text = "Bee swarm";
             BeeSwarmLoop.Play();
             timer = 0;
             TimerTick = 1;
@@ -827,8 +827,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 18)
         { // 18 fog+bee
-            Con1.text = "" + "Fog";
-            Con2.text = "" + "Bee swarm";
+            Con1.text = "Fog";
+            Con2.text = "Bee swarm";
             BeeSwarmLoop.Play();
             timer = 0;
             TimerTick = 1;
@@ -839,8 +839,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 19)
         { // 19 dark+heat
-            Con1.text = "" + "Darknes";
-            Con2.text = "" + "Extreme heat";
+            Con1.text = "Darknes";
+            Con2.text = "Extreme heat";
             timer = 0;
             TimerTick = 20;
             DamagePerTick = 3f;
@@ -850,8 +850,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 20)
         { // 20 cold+dark
-            Con1.text = "" + "Darknes";
-            Con2.text = "" + "Extreme Cold";
+            Con1.text = "Darknes";
+            Con2.text = "Extreme Cold";
             timer = 0;
             TimerTick = 10;
             DamagePerTick = 0.4f;
@@ -862,8 +862,8 @@ public class PLmove : MonoBehaviour
         //HeatWeak
         else if (ContitionNOW == 21)
         { // 21 warm
-            Con1.text = "" + "Warm";
-            Con2.text = "" + "";
+            Con1.text = "Warm";
+            Con2.text = "";
             timer = 0;
             TimerTick = 20;
             DamagePerTick = -1f;
@@ -872,8 +872,8 @@ public class PLmove : MonoBehaviour
         //ColdBonas
         else if (ContitionNOW == 22)
         { // 22 cold
-            Con1.text = "" + "Cold";
-            Con2.text = "" + "";
+            Con1.text = "Cold";
+            Con2.text = "";
             timer = 0;
             TimerTick = 10;
             DamagePerTick = -0.4f;
@@ -881,8 +881,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 23)
         { // 23
-            Con1.text = "" + "Darknes";
-            Con2.text = "" + "Ori's enlightenment";
+            Con1.text = "Darknes";
+            Con2.text = "Ori's enlightenment";
             timer = 0;
             TimerTick = 300;
             DamagePerTick = 95f;
@@ -893,8 +893,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 24)
         { // 24 fog repl!!!
-            Con1.text = "" + "Fog";
-            Con2.text = "" + "Replicator attack";
+            Con1.text = "Fog";
+            Con2.text = "Replicator attack";
             timer = 0;
             TimerTick = 20;
             DamagePerTick = 5f;
@@ -904,8 +904,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 25)
         { // 25 fog air
-            Con1.text = "" + "Fog";
-            Con2.text = "" + "Goa'uld air strike";
+            Con1.text = "Fog";
+            Con2.text = "Goa'uld air strike";
             timer = 0;
             TimerTick = 60;
             DamagePerTick = 35f;
@@ -915,8 +915,8 @@ public class PLmove : MonoBehaviour
         }
         else if (ContitionNOW == 26)
         { // 26
-            Con1.text = "" + "Raining";
-            Con2.text = "" + "Quicksand ground";
+            Con1.text = "Raining";
+            Con2.text = "Quicksand ground";
             RainLoop.Play();
             ResetTimerByWalking = true;
             timer = 0;
