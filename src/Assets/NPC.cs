@@ -8,8 +8,8 @@ public class NPC : MonoBehaviour
     bool PlayerNear;
     public TextMeshProUGUI Text;
     public TextMeshProUGUI Value;
-    int RND;
-    int RNDweap;
+    int Offer;
+    int WeaponOffer;
 
 	public AudioSource Sound_NoMoney;
 
@@ -19,61 +19,61 @@ public class NPC : MonoBehaviour
 
 		void Start()
     {
-        RND= Random.Range(0, 7);
+        Offer= Random.Range(0, 7);
       
 
         //flshlight,hazsuit,beeSuit,cold suit,hot suit,weapon,hearth
 
-        if (RND == 0)
+        if (Offer == 0)
         {
             Text.text = "Buy:   Flashlight";
             Value.text = "100";
 
         }
-        else if (RND == 1)
+        else if (Offer == 1)
         {
             Text.text = "Buy: Oxygen mask";
             Value.text = "200";
 
         }
-        else if (RND == 2)
+        else if (Offer == 2)
         {
             Text.text = "Buy: Bee mask";
             Value.text = "150";
 
         }
-        else if (RND == 3)
+        else if (Offer == 3)
         {
             Text.text = "Buy: Jacket";
             Value.text = "120";
 
         }
-        else if (RND == 4)
+        else if (Offer == 4)
         {
             Text.text = "Buy: Fire suit";
             Value.text = "120";
 
         }
-        else if (RND == 5)
+        else if (Offer == 5)
         {
-            RNDweap = Random.Range(0, 3);
-            if (RNDweap == 0) {
+            WeaponOffer = Random.Range(0, 3);
+            if (WeaponOffer == 0) {
                 Text.text = "Buy: P90 /+100ammo";
                 Value.text = "50";
             }
-            else if (RNDweap == 1)
+            else if (WeaponOffer == 1)
             {
                 Text.text = "Buy: Zat'nik'tel /+10ammo";
                 Value.text = "100";
             }
-            else if (RNDweap == 2)
+            else if (WeaponOffer == 2)
             {
                 Text.text = "Buy: StaffWeapon /+20ammo";
                 Value.text = "50";
             }
             
         }
-        else if (RND == 6)
+        else if (Offer == 6)
         {
             Text.text = "Buy: 20+ Hearts";
             Value.text = "20";
@@ -87,7 +87,7 @@ public class NPC : MonoBehaviour
         {
             IntertButton.SetActive(true);
             PlayerNear = true;
-            if (RND == 5 || RND == 6)
+            if (Offer == 5 || Offer == 6)
             {
                 if (Picked)
                 {
@@ -124,7 +124,7 @@ public class NPC : MonoBehaviour
         if (PressPick && !PLmove.NOworldACTION && !Picked) 
         {
             
-            if (RND == 0 && PLmove.Naquadah >= 100)
+            if (Offer == 0 && PLmove.Naquadah >= 100)
             {
                 PLmove.Flashlight = true;
                 PLmove.Naquadah -=  100;
@@ -134,7 +134,7 @@ public class NPC : MonoBehaviour
                 Picked = true;
             }
 
-            else if (RND == 1 && PLmove.Naquadah >= 200)
+            else if (Offer == 1 && PLmove.Naquadah >= 200)
             {
                 PLmove.ToxicAirDefende = true;
                 PLmove.Naquadah -= 200;
@@ -144,7 +144,7 @@ public class NPC : MonoBehaviour
                 Picked = true;
             }
 
-            else if (RND == 2 && PLmove.Naquadah >= 150)
+            else if (Offer == 2 && PLmove.Naquadah >= 150)
             {
                 PLmove.BeesDamageDefence = true;
                 PLmove.Naquadah -=  150;
@@ -154,7 +154,7 @@ public class NPC : MonoBehaviour
                 Picked = true;
             }
 
-            else if (RND == 3 && PLmove.Naquadah >= 120)
+            else if (Offer == 3 && PLmove.Naquadah >= 120)
             {
                 PLmove.ColdDamageDefence = true;
                 PLmove.Naquadah -= 120;
@@ -164,7 +164,7 @@ public class NPC : MonoBehaviour
                 Picked = true;
             }
 
-            else if (RND == 4 && PLmove.Naquadah >= 120)
+            else if (Offer == 4 && PLmove.Naquadah >= 120)
             {
                 PLmove.HeatDamageDefence = true;
                 PLmove.Naquadah -= 120;
@@ -174,11 +174,11 @@ public class NPC : MonoBehaviour
                 Picked = true;
             }
 
-            else if (RND == 5)
+            else if (Offer == 5)
             {
 
 
-                if (RNDweap == 0 && PLmove.Naquadah >= 50)
+                if (WeaponOffer == 0 && PLmove.Naquadah >= 50)
                 {
                     if (PLmove.Weapon == 1)
                     {
@@ -193,7 +193,7 @@ public class NPC : MonoBehaviour
                         Sound_Buy.Play();
 
                     }
-                    else if (RNDweap == 1 && PLmove.Naquadah >= 100)
+                    else if (WeaponOffer == 1 && PLmove.Naquadah >= 100)
                     {
                         if (PLmove.Weapon == 2)
                         {
@@ -208,7 +208,7 @@ public class NPC : MonoBehaviour
                         Sound_Buy.Play();
 
                     }
-                    else if (RNDweap == 2 && PLmove.Naquadah >= 50)
+                    else if (WeaponOffer == 2 && PLmove.Naquadah >= 50)
                     {
                         if (PLmove.Weapon == 3)
                         {
@@ -233,7 +233,7 @@ public class NPC : MonoBehaviour
                 
             }
 
-            else if (RND == 6 && PLmove.Naquadah >= 20)
+            else if (Offer == 6 && PLmove.Naquadah >= 20)
             {
 
                 PLmove.Lives += 20;

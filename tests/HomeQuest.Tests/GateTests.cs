@@ -42,7 +42,7 @@ public class GateTests
         Assert.False(Scene.Dial.gameObject.activeSelf);
         Game.Then(new[] { "Jump", "" }.Concat(toBase).Append("Jump").Append("").ToArray());
         Assert.False(Scene.Dial.gameObject.activeSelf);
-        Assert.True(GATE.ON && GATE.WH.activeSelf && GATE.WHp.isPlaying && Scene.Gate.OnSound.isPlaying);
+        Assert.True(GATE.ON && GATE.Wormhole.activeSelf && GATE.OpenParticles.isPlaying && Scene.Gate.OnSound.isPlaying);
         Assert.Equal(new[] { 20, 15, 2, 1, 19, 5, 24 }, GATE.Adress);
     }
 
@@ -50,12 +50,12 @@ public class GateTests
     public void GoThroughTheGateToAPlanetAndBackToTheSGC()
     {
         Game.Started("d 35", "w 30", "Jump", "", "a", "b", "c", "d", "e", "f", "g", "Jump");
-        Game.Put(Scene.Player.P90Bullet, GATE.WH.transform.position);
+        Game.Put(Scene.Player.P90Bullet, GATE.Wormhole.transform.position);
         Assert.DoesNotContain("transition", Game.Then(""));
         Assert.Contains("transition", Game.Then("a 25", "w 15", "50"));
         Assert.Contains("planet", Game.Then("50"));
-        Assert.False(GATE.ON || GATE.WH.activeSelf);
-        Assert.True(GATE.WHpp.isPlaying);
+        Assert.False(GATE.ON || GATE.Wormhole.activeSelf);
+        Assert.True(GATE.CloseParticles.isPlaying);
         Assert.Equal(8, Game.Area.childCount);
         Game.Travel(20, 15, 2, 1, 19, 5, 24);
         Assert.True(Scene.World.SGCfold.activeSelf);

@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class GATE : MonoBehaviour
 {
-    public static GameObject WH;
-    public static ParticleSystem WHp;
-    public static ParticleSystem WHpp;
+    public static GameObject Wormhole;
+    public static ParticleSystem OpenParticles;
+    public static ParticleSystem CloseParticles;
     public static bool PlaySound = false;
     public AudioSource OnSound;
     public AudioSource OffSound;
@@ -23,9 +23,9 @@ public class GATE : MonoBehaviour
     }
     void Start()
     {
-        WH = transform.GetChild(0).gameObject;
-        WHp = transform.GetChild(1).GetComponent<ParticleSystem>();
-        WHpp = transform.GetChild(2).GetComponent<ParticleSystem>();
+        Wormhole = transform.GetChild(0).gameObject;
+        OpenParticles = transform.GetChild(1).GetComponent<ParticleSystem>();
+        CloseParticles = transform.GetChild(2).GetComponent<ParticleSystem>();
         PlaySound = false;
         ResetAdress();
         ON = false;
@@ -85,8 +85,8 @@ public class GATE : MonoBehaviour
     {
         ON = true;
         PlaySound = true;
-        WH.gameObject.SetActive(true);
-        WHp.Play();
+        Wormhole.SetActive(true);
+        OpenParticles.Play();
     }
     public static void TurnOff()
     {
@@ -97,8 +97,8 @@ public class GATE : MonoBehaviour
             {
                 PlaySound = true;
             }
-            WHpp.Play();
+            CloseParticles.Play();
         }
-        WH.gameObject.SetActive(false);
+        Wormhole.SetActive(false);
     }
 }

@@ -34,7 +34,7 @@ public class MainTITLE : MonoBehaviour
                 UIplay.SetActive(true);
                 mainMenu.SetActive(false);
                 PLmove.Paused = false;
-                PLmove.MainT = false;
+                PLmove.OnMainTitle = false;
             }
             else if (MenuID == 3)
             {

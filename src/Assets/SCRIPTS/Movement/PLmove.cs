@@ -8,7 +8,7 @@ public class PLmove : MonoBehaviour
     public static float TransitionTimer = -1;
 
     private bool IsGoingRight = false;
-    private bool IsGoingForwa = false;
+    private bool IsGoingForward = false;
 
     public float MovementSpeed = 1f;
 
@@ -21,7 +21,7 @@ public class PLmove : MonoBehaviour
 
     private Vector3 GoingTo;
 
-    public static bool MainT = true;
+    public static bool OnMainTitle = true;
     public static float Lives = 100;
     public GameObject Transitions;
 
@@ -44,7 +44,7 @@ public class PLmove : MonoBehaviour
     int knifeState = 0;
     private float knifeTime = -1;
     private float ShootTime = -1;
-    int ZatSw = 1;
+    int ZatSide = 1;
     bool StaffEnearby = false;
     bool PanelNearby = false;
 
@@ -207,7 +207,7 @@ public class PLmove : MonoBehaviour
     }
     void Start()
     {
-        MainT = true;
+        OnMainTitle = true;
         PLmove.NOworldACTION = true;
         Naquadah = 0;
         Lives = 100;
@@ -272,11 +272,11 @@ public class PLmove : MonoBehaviour
     {
         if (Input.GetKeyDown("w"))
         {
-            IsGoingForwa = true;
+            IsGoingForward = true;
         }
         if (Input.GetKeyDown("s"))
         {
-            IsGoingForwa = false;
+            IsGoingForward = false;
         }
         if (Input.GetKeyDown("d"))
         {
@@ -289,11 +289,11 @@ public class PLmove : MonoBehaviour
 
         if (Input.GetKeyUp("w"))
         {
-            IsGoingForwa = false;
+            IsGoingForward = false;
         }
         if (Input.GetKeyUp("s"))
         {
-            IsGoingForwa = true;
+            IsGoingForward = true;
         }
         if (Input.GetKeyUp("d"))
         {
@@ -305,13 +305,13 @@ public class PLmove : MonoBehaviour
         }
 
         GoingTo = Vector3.zero;
-        if (Input.GetKey("w") && IsGoingForwa == true && !NOworldACTION)
+        if (Input.GetKey("w") && IsGoingForward == true && !NOworldACTION)
         {
             GoingTo += Vector3.forward;
         }
         else
         {
-            if (Input.GetKey("s") && IsGoingForwa == false && !NOworldACTION)
+            if (Input.GetKey("s") && IsGoingForward == false && !NOworldACTION)
             {
                 GoingTo += Vector3.back;
             }
@@ -358,7 +358,7 @@ public class PLmove : MonoBehaviour
             LookAt.y = transform.position.y;
             transform.LookAt(LookAt);
         }
-        if (Input.GetButtonDown("Cancel") && MainT == false)
+        if (Input.GetButtonDown("Cancel") && OnMainTitle == false)
         {
             PauseContinu();
         }
@@ -421,7 +421,7 @@ public class PLmove : MonoBehaviour
                     if ((Weapon == 2) && (ShootTime >= 0.3f) && (Ammo != 0))
                     {
                         ZATshoot.Play();
-                        if (ZatSw == 1)
+                        if (ZatSide == 1)
                         {
                             Instantiate(ZatniktelBullet, BulletROut.position, transform.rotation, transform.parent);
                         }
@@ -430,7 +430,7 @@ public class PLmove : MonoBehaviour
                             Instantiate(ZatniktelBullet, BulletLOut.position, transform.rotation, transform.parent);
                         }
                         ShootTime = 0;
-                        ZatSw *= -1;
+                        ZatSide *= -1;
                         Ammo -= 1;
                         Anim.SetBool("Shoot", true);
                     }
@@ -472,7 +472,7 @@ public class PLmove : MonoBehaviour
             }
             if (Weapon == 2)
             {
-                ZatSw = 1;
+                ZatSide = 1;
             }
         }
 
