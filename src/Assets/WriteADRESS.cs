@@ -49,9 +49,9 @@ public class WriteADRESS : MonoBehaviour
             {
                 //Dispose all
                 for (int i = 7; i >0; i--)
-                { Transform a = KeyArray.GetChild(i);
-                    Keyboard.GetChild(a.GetComponent<KeyShow>().Key).gameObject.SetActive(true);
-                    a.GetComponent<KeyShow>().Key = 0;
+                { Transform slot = KeyArray.GetChild(i);
+                    Keyboard.GetChild(slot.GetComponent<KeyShow>().Key).gameObject.SetActive(true);
+                    slot.GetComponent<KeyShow>().Key = 0;
                 }
                 CursorPosition = 0;
                 GATE.ResetAdress();
@@ -70,20 +70,19 @@ public class WriteADRESS : MonoBehaviour
     {
         if (Key!=0 && CursorPosition>=0 && CursorPosition <= 6 && Key!=100)
         {
-            Transform a =  KeyArray.GetChild(CursorPosition + 1);
             if (Keyboard.GetChild(Key).gameObject.activeSelf)
             {
                 Keyboard.GetChild(Key).gameObject.SetActive(false);
-                a.GetComponent<KeyShow>().Key = Key;
+                KeyArray.GetChild(CursorPosition + 1).GetComponent<KeyShow>().Key = Key;
                 GATE.Adress[CursorPosition] = Key;
                 CursorPosition += 1;
             }
         }
         else if (Key==0 && CursorPosition > 0)
         {
-            Transform a = KeyArray.GetChild(CursorPosition);
-            Keyboard.GetChild(a.GetComponent<KeyShow>().Key).gameObject.SetActive(true);
-            a.GetComponent<KeyShow>().Key = Key;
+            Transform slot = KeyArray.GetChild(CursorPosition);
+            Keyboard.GetChild(slot.GetComponent<KeyShow>().Key).gameObject.SetActive(true);
+            slot.GetComponent<KeyShow>().Key = Key;
             CursorPosition -= 1;
             GATE.Adress[CursorPosition] = -1;
 
@@ -100,9 +99,9 @@ public class WriteADRESS : MonoBehaviour
             GATE.TurnOn();
             for (int i = 7; i > 0; i--)
             {
-                Transform a = KeyArray.GetChild(i);
-                Keyboard.GetChild(a.GetComponent<KeyShow>().Key).gameObject.SetActive(true);
-                a.GetComponent<KeyShow>().Key = 0;
+                Transform slot = KeyArray.GetChild(i);
+                Keyboard.GetChild(slot.GetComponent<KeyShow>().Key).gameObject.SetActive(true);
+                slot.GetComponent<KeyShow>().Key = 0;
             }
             CursorPosition = 0;
 

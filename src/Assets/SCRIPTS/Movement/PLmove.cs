@@ -333,8 +333,7 @@ public class PLmove : MonoBehaviour
         {
             PlayerRB.AddForce(GoingTo.normalized * 10 * Time.deltaTime * (MovementSpeed + SpeedAdd), ForceMode.VelocityChange);
 
-            Vector3 vv = PlayerRB.velocity;
-            if ((vv.magnitude) > 0.5f)
+            if (PlayerRB.velocity.magnitude > 0.5f)
             {
                 FootTimer += Time.deltaTime;
                 if (FootTimer >= 0.5f)
